@@ -139,11 +139,9 @@ public class GameController : MonoBehaviour
         string[] codeText = EditorText.text.Split(separator, System.StringSplitOptions.RemoveEmptyEntries);
 
         List<string> codeList = new List<string>();
-        // error is never reset inside the loop, so after one bad move count every later move line
-        // is also dropped, while turn lines still queue.
-        error = false;
 
         foreach (string line in codeText){
+            error = false;
             if (line.Length > 4 && line.Substring(0,4) == "move" && line[4] == ' '){
                 string moveCount = line.Substring(5);
                 string s=moveCount;
@@ -157,12 +155,8 @@ public class GameController : MonoBehaviour
                     }
                 }
 
-                if(!error)
+                if(!error && int.TryParse(moveCount, out int n))
                 {
-                    // An empty count such as "move " passes the digit check, and int.Parse then
-                    // throws; so do counts too large for int.
-                    int n = int.Parse(moveCount);
-
                     // Expanding "move n" into n single steps lets a collision stop the player
                     // part-way instead of skipping over walls.
                     for (int i = 0; i < n; i++)
