@@ -6,7 +6,7 @@ using Xunit;
 
 public class GameTests
 {
-    // Starts the game and plays the given input lines; returns what the screen shows after the last.
+    // Plays the given input lines; returns what the screen shows after the last.
     static string Play(Program game, params string[] lines)
     {
         string screen = null;
