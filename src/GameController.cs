@@ -187,6 +187,7 @@ public class GameController : MonoBehaviour
 
     public void LevelComplete(){
 	    levelCompleted = true;
+        code = new string[0];
         game_over.text = "LEVEL COMPLETED !!";
         // Toggling rather than setting true assumes the text is hidden at this point.
         game_over.enabled = !game_over.enabled;
