@@ -74,8 +74,7 @@ public class GameController : MonoBehaviour
             if (temp.Substring(0,4)== "move" && temp[4] == ' '){
 
                 string moveCount = temp.Substring(5) ;
-                string s=moveCount;
-                foreach (char c in s)
+                foreach (char c in moveCount)
                 {
                     if (!char.IsDigit(c))
                     {
@@ -144,9 +143,8 @@ public class GameController : MonoBehaviour
             error = false;
             if (line.Length > 4 && line.Substring(0,4) == "move" && line[4] == ' '){
                 string moveCount = line.Substring(5);
-                string s=moveCount;
 
-                foreach (char c in s)
+                foreach (char c in moveCount)
                 {
                     if (!char.IsDigit(c))
                     {
